@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class CFX_AutoRotate : MonoBehaviour
+{
+	public Vector3 rotation;
+	public Space space = Space.Self;
+
+	private void Update()
+	{
+		// rotation is degrees per second, scaled by frame time.
+		base.transform.Rotate(rotation * Time.deltaTime, space);
+	}
+}
