@@ -45,10 +45,12 @@ public class UIPlantStats : MonoBehaviour {
 			DryMark.gameObject.SetActive(false);
 		}
 
-		if (Math.Abs(data.DrownWaterLevel - 1) <= 0.005f) {
+		// Likewise a drown level within 0.005 of one would sit on the bar's end.
+		if (Math.Abs(data.DrownWaterLevel - 1) >= 0.005f) {
 			DrownMark.anchoredPosition = Vector3.Lerp(minWater, maxWater, data.DrownWaterLevel);
+		} else {
+			DrownMark.gameObject.SetActive(false);
 		}
-		DrownMark.gameObject.SetActive(false);
 
 		// The warning icon always starts hidden.
 		SetWaterWarningState(false);

@@ -1,0 +1,10 @@
+/// <summary>
+/// The easing curves of TweenMethods.GetMethod.
+/// </summary>
+public enum TweenType
+{
+	Linear,
+	SmoothStart,
+	SmoothStop,
+	SmoothStep
+}
