@@ -33,16 +33,25 @@ public class GardenTests
 	private static string MarkerColor => Player.TargetTile.TargetTileGameObject.material.color.Equals(Color.red) ? "red" : "white";
 
 	/// <summary>
+	/// From facing north with the shovel: puts it down north-east, takes the item from the east
+	/// (the seeds) or the west (the watering can) and faces north again.
+	/// </summary>
+	private static void Fetch(int side)
+	{
+		Turn(1, 1);
+		Run("tap Grab");
+		Turn(side, 0);
+		Run("tap Grab");
+		Turn(0, 1);
+	}
+
+	/// <summary>
 	/// Digs a hole north of the player, plants the seeds in it and takes the shovel back.
 	/// </summary>
 	private static void PlantNorth()
 	{
 		Run("tap Grab", "tap Interact", "anim UseAction");
-		Turn(1, 1);
-		Run("tap Grab");
-		Turn(1, 0);
-		Run("tap Grab");
-		Turn(0, 1);
+		Fetch(1);
 		Run("tap Interact", "anim UseAction");
 		Turn(1, 0);
 		Run("tap Grab");
@@ -56,18 +65,6 @@ public class GardenTests
 		PlantNorth();
 		Run("tap Interact", "anim UseAction");
 		return Tile(2, 3).Hole.ThisPlant;
-	}
-
-	/// <summary>
-	/// From facing the covered hole with the shovel: puts it down and comes back with the can.
-	/// </summary>
-	private static void FetchTheCan()
-	{
-		Turn(1, 1);
-		Run("tap Grab");
-		Turn(-1, 0);
-		Run("tap Grab");
-		Turn(0, 1);
 	}
 
 	private static string Log(Action action)
@@ -222,11 +219,7 @@ public class GardenTests
 	public void SeedsIntoACoveredHoleBlink()
 	{
 		Run("tap Grab", "tap Interact", "anim UseAction", "anim UseAction");
-		Turn(1, 1);
-		Run("tap Grab");
-		Turn(1, 0);
-		Run("tap Grab");
-		Turn(0, 1);
+		Fetch(1);
 		Run("tap Interact", "anim UseAction");
 		Assert.Equal("red", MarkerColor);
 		Assert.Null(Tile(2, 3).Hole.ThisPlant);
@@ -236,7 +229,7 @@ public class GardenTests
 	public void WateringCanWatersWhileHeldAndUnlocksOnRelease()
 	{
 		PlantController plant = PlantAndCover();
-		FetchTheCan();
+		Fetch(-1);
 		Run("press Interact", "wait 0.02", "anim LockInputs", "wait 1");
 		Assert.True(Garden.WaterParticle.activeSelf);
 		float watered = plant.PlantStats.WaterBarSlider.value;
@@ -256,7 +249,7 @@ public class GardenTests
 		Assert.Equal(0f, plant.PlantStats.ProgressBarSlider.value);
 		Assert.True(plant.PlantStats.WaterWarningIcon.enabled);
 
-		FetchTheCan();
+		Fetch(-1);
 		Run("press Interact", "wait 2", "release Interact");
 		Assert.Equal(PlantLifePhase.Seed, plant.LifePhase);
 		Assert.False(plant.PlantStats.WaterWarningIcon.enabled);
@@ -287,7 +280,7 @@ public class GardenTests
 	private static void GrowNorth()
 	{
 		PlantAndCover();
-		FetchTheCan();
+		Fetch(-1);
 		Run("press Interact", "wait 2", "release Interact", "wait 9");
 	}
 
