@@ -61,7 +61,8 @@ public static class Session
 
 	public static void Wait(float seconds)
 	{
-		for (int frame = 0; frame < Math.Round(seconds / FrameTime); frame++)
+		double frames = Math.Round(seconds / FrameTime);
+		for (int frame = 0; frame < frames; frame++)
 		{
 			Engine.Step(FrameTime);
 		}

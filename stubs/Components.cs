@@ -149,9 +149,10 @@ namespace UnityEngine
 			foreach (BoxCollider box in Boxes(layerMask))
 			{
 				float enter = float.MinValue, exit = float.MaxValue;
+				Vector3 boxMin = box.Min, boxMax = box.Max;
 				for (int axis = 0; axis < 3; axis++)
 				{
-					float from = start[axis], along = direction[axis], min = box.Min[axis], max = box.Max[axis];
+					float from = start[axis], along = direction[axis], min = boxMin[axis], max = boxMax[axis];
 					if (Math.Abs(along) < 1e-8f)
 					{
 						if (from < min || from > max) exit = float.MinValue;
