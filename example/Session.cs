@@ -82,10 +82,10 @@ public static class Session
 		Console.WriteLine($"target {(target == null ? "none" : target.gameObject.name)} marker {marker}");
 		foreach (GridTile tile in Garden.Tiles)
 		{
-			string item = tile.Interactable == null ? "none" : tile.Interactable.ItemType.ToString();
-			string hole = tile.Hole == null ? "none" : tile.Hole.alreadyGrounded ? "covered" : "open";
 			if (!tile.IsFree)
 			{
+				string item = tile.Interactable == null ? "none" : tile.Interactable.ItemType.ToString();
+				string hole = tile.Hole == null ? "none" : tile.Hole.alreadyGrounded ? "covered" : "open";
 				Console.WriteLine($"{tile.gameObject.name} item {item} hole {hole}");
 			}
 			if (tile.Hole != null && tile.Hole.ThisPlant != null)
