@@ -1,6 +1,4 @@
-using System;
 using UnityEngine;
-using UnityEngine.Events;
 
 public class Fertilizer : InteractableItem
 {
@@ -12,19 +10,18 @@ public class Fertilizer : InteractableItem
 
 	private void OnEnable()
 	{
-		// Delegate.Remove with a new delegate works because delegates compare by target and
-		// method.
-		SubscribeEvent = (UnityAction)Delegate.Combine(SubscribeEvent, new UnityAction(SubscribeToUseItem));
+		// The -= in OnDisable removes this handler because delegates compare by target and method.
+		SubscribeEvent += SubscribeToUseItem;
 	}
 
 	private void OnDisable()
 	{
-		SubscribeEvent = (UnityAction)Delegate.Remove(SubscribeEvent, new UnityAction(SubscribeToUseItem));
+		SubscribeEvent -= SubscribeToUseItem;
 	}
 
 	public void SubscribeToUseItem()
 	{
-		OnPressDownItem = (UnityAction)Delegate.Combine(OnPressDownItem, new UnityAction(UseWateringCan));
+		OnPressDownItem += UseWateringCan;
 	}
 
 	/// <summary>

@@ -1,6 +1,4 @@
-using System;
 using UnityEngine;
-using UnityEngine.Events;
 
 public class Seeds : InteractableItem
 {
@@ -14,12 +12,12 @@ public class Seeds : InteractableItem
 
 	private void OnEnable()
 	{
-		SubscribeEvent = (UnityAction)Delegate.Combine(SubscribeEvent, new UnityAction(SubscribeToUseItem));
+		SubscribeEvent += SubscribeToUseItem;
 	}
 
 	private void OnDisable()
 	{
-		SubscribeEvent = (UnityAction)Delegate.Remove(SubscribeEvent, new UnityAction(SubscribeToUseItem));
+		SubscribeEvent -= SubscribeToUseItem;
 	}
 
 	/// <summary>
@@ -28,9 +26,8 @@ public class Seeds : InteractableItem
 	/// </summary>
 	public void SubscribeToUseItem()
 	{
-		OnPressDownItem = (UnityAction)Delegate.Combine(OnPressDownItem, new UnityAction(PlantSeed));
-		PlayerActor connectedActor = ConnectedActor;
-		connectedActor.OnUseAnimatedAction = (UnityAction)Delegate.Combine(connectedActor.OnUseAnimatedAction, new UnityAction(ExecutePlantSeedCommand));
+		OnPressDownItem += PlantSeed;
+		ConnectedActor.OnUseAnimatedAction += ExecutePlantSeedCommand;
 	}
 
 	private void PlantSeed()

@@ -1,8 +1,5 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Events;
-using Object = UnityEngine.Object;
 
 public class ShovelItem : InteractableItem
 {
@@ -19,19 +16,18 @@ public class ShovelItem : InteractableItem
 
 	private void OnEnable()
 	{
-		SubscribeEvent = (UnityAction)Delegate.Combine(SubscribeEvent, new UnityAction(SubscribeToUseItem));
+		SubscribeEvent += SubscribeToUseItem;
 	}
 
 	private void OnDisable()
 	{
-		SubscribeEvent = (UnityAction)Delegate.Remove(SubscribeEvent, new UnityAction(SubscribeToUseItem));
+		SubscribeEvent -= SubscribeToUseItem;
 	}
 
 	public void SubscribeToUseItem()
 	{
-		OnPressDownItem = (UnityAction)Delegate.Combine(OnPressDownItem, new UnityAction(UseShovel));
-		PlayerActor connectedActor = ConnectedActor;
-		connectedActor.OnUseAnimatedAction = (UnityAction)Delegate.Combine(connectedActor.OnUseAnimatedAction, new UnityAction(ExecuteShovelCommand));
+		OnPressDownItem += UseShovel;
+		ConnectedActor.OnUseAnimatedAction += ExecuteShovelCommand;
 	}
 
 	private void UseShovel()

@@ -1,6 +1,4 @@
-using System;
 using UnityEngine;
-using UnityEngine.Events;
 
 public class WateringCan : InteractableItem
 {
@@ -17,12 +15,12 @@ public class WateringCan : InteractableItem
 
 	private void OnEnable()
 	{
-		SubscribeEvent = (UnityAction)Delegate.Combine(SubscribeEvent, new UnityAction(SubscribeToUseItem));
+		SubscribeEvent += SubscribeToUseItem;
 	}
 
 	private void OnDisable()
 	{
-		SubscribeEvent = (UnityAction)Delegate.Remove(SubscribeEvent, new UnityAction(SubscribeToUseItem));
+		SubscribeEvent -= SubscribeToUseItem;
 	}
 
 	/// <summary>
@@ -30,10 +28,9 @@ public class WateringCan : InteractableItem
 	/// </summary>
 	public void SubscribeToUseItem()
 	{
-		OnPressDownItem = (UnityAction)Delegate.Combine(OnPressDownItem, new UnityAction(UseWateringCan));
-		OnPressUpItem = (UnityAction)Delegate.Combine(OnPressUpItem, new UnityAction(EndExecutingWateringCanCommand));
-		PlayerActor connectedActor = ConnectedActor;
-		connectedActor.OnUseAnimatedAction = (UnityAction)Delegate.Combine(connectedActor.OnUseAnimatedAction, new UnityAction(ExecuteWateringCanCommand));
+		OnPressDownItem += UseWateringCan;
+		OnPressUpItem += EndExecutingWateringCanCommand;
+		ConnectedActor.OnUseAnimatedAction += ExecuteWateringCanCommand;
 	}
 
 	private void ExecuteWateringCanCommand()
