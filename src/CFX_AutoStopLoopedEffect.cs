@@ -26,7 +26,7 @@ public class CFX_AutoStopLoopedEffect : MonoBehaviour
 		}
 		GetComponent<ParticleSystem>().Stop(true);
 		CFX_Demo_Translate translate = base.gameObject.GetComponent<CFX_Demo_Translate>();
-		if (!(translate == null))
+		if (translate != null)
 		{
 			translate.enabled = false;
 		}

@@ -18,7 +18,7 @@ public class CameraController : MonoBehaviour
 		{
 			Initialize();
 		}
-		if (!(Properties == null))
+		if (Properties != null)
 		{
 			ApplyProperties();
 		}
@@ -41,7 +41,7 @@ public class CameraController : MonoBehaviour
 		thisTransform.position = Properties.AnchorPoint;
 		thisTransform.eulerAngles = Properties.Orientation;
 		Vector3 localPosition = thisTransform.localPosition;
-		localPosition += thisTransform.forward * (0f - Properties.Distance);
+		localPosition += thisTransform.forward * -Properties.Distance;
 		localPosition += thisTransform.right * Properties.RelativeOffset.x;
 		localPosition += thisTransform.up * Properties.RelativeOffset.y;
 		thisTransform.localPosition = localPosition;

@@ -26,8 +26,7 @@ public class GroundHole : MonoBehaviour
 			ThisPlant.OnHoleCovered();
 		}
 		holeMask.enabled = false;
-		GameObject gameObject2 = Object.Instantiate(groundHole, base.transform.position, Quaternion.identity);
-		groundedHole = gameObject2;
+		groundedHole = Object.Instantiate(groundHole, base.transform.position, Quaternion.identity);
 		alreadyGrounded = true;
 		// Each dirt puff is requested and at once scheduled to go back to the pool after 2
 		// seconds.

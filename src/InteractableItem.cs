@@ -66,12 +66,12 @@ public class InteractableItem : MonoBehaviour
 	{
 		// Registers with any GridTile within 0.05 units on layerMask, so the item needs to sit
 		// close to a tile.
-		foreach (Collider item in Physics.OverlapSphere(base.transform.position, 0.05f, layerMask))
+		foreach (Collider tileCollider in Physics.OverlapSphere(base.transform.position, 0.05f, layerMask))
 		{
-			GridTile component = item.GetComponent<GridTile>();
-			if (!(component == null))
+			GridTile tile = tileCollider.GetComponent<GridTile>();
+			if (tile != null)
 			{
-				component.Interactable = this;
+				tile.Interactable = this;
 			}
 		}
 		SetStandingModel();
