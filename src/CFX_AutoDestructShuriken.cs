@@ -25,10 +25,10 @@ public class CFX_AutoDestructShuriken : MonoBehaviour
 			}
 			if (OnlyDeactivate)
 			{
-				base.gameObject.SetActive(false);
+				gameObject.SetActive(false);
 				break;
 			}
-			Object.Destroy(base.gameObject);
+			Object.Destroy(gameObject);
 			break;
 		}
 	}

@@ -8,6 +8,6 @@ public class CFX_AutoRotate : MonoBehaviour
 	private void Update()
 	{
 		// rotation is degrees per second, scaled by frame time.
-		base.transform.Rotate(rotation * Time.deltaTime, space);
+		transform.Rotate(rotation * Time.deltaTime, space);
 	}
 }

@@ -25,7 +25,7 @@ public class CFX_AutoStopLoopedEffect : MonoBehaviour
 			return;
 		}
 		GetComponent<ParticleSystem>().Stop(true);
-		CFX_Demo_Translate translate = base.gameObject.GetComponent<CFX_Demo_Translate>();
+		CFX_Demo_Translate translate = gameObject.GetComponent<CFX_Demo_Translate>();
 		if (translate != null)
 		{
 			translate.enabled = false;

@@ -10,6 +10,6 @@ public class CFX_Demo_RandomDir : MonoBehaviour
 	/// </summary>
 	private void Start()
 	{
-		base.transform.eulerAngles = new Vector3(Random.Range(min.x, max.x), Random.Range(min.y, max.y), Random.Range(min.z, max.z));
+		transform.eulerAngles = new Vector3(Random.Range(min.x, max.x), Random.Range(min.y, max.y), Random.Range(min.z, max.z));
 	}
 }

@@ -19,10 +19,10 @@ public class CFX_Demo_RandomDirectionTranslate : MonoBehaviour
 
 	private void Update()
 	{
-		base.transform.Translate(dir * speed * Time.deltaTime);
+		transform.Translate(dir * speed * Time.deltaTime);
 		if (gravity)
 		{
-			base.transform.Translate(Physics.gravity * Time.deltaTime);
+			transform.Translate(Physics.gravity * Time.deltaTime);
 		}
 	}
 }

@@ -14,7 +14,7 @@ public class CFX_Demo_RotateCamera : MonoBehaviour
 	{
 		if (rotating)
 		{
-			base.transform.RotateAround(rotationCenter.position, Vector3.up, speed * Time.deltaTime);
+			transform.RotateAround(rotationCenter.position, Vector3.up, speed * Time.deltaTime);
 		}
 	}
 }

@@ -13,12 +13,12 @@ public class CFX_Demo_Translate : MonoBehaviour
 		// With rotation left at forward, only the Z angle is randomized.
 		dir = new Vector3(Random.Range(0f, 360f), Random.Range(0f, 360f), Random.Range(0f, 360f));
 		dir.Scale(rotation);
-		base.transform.localEulerAngles = dir;
+		transform.localEulerAngles = dir;
 	}
 
 	private void Update()
 	{
 		// Moves along local axes, so the random orientation sets the path.
-		base.transform.Translate(axis * speed * Time.deltaTime, Space.Self);
+		transform.Translate(axis * speed * Time.deltaTime, Space.Self);
 	}
 }

@@ -27,7 +27,7 @@ public class CameraController : MonoBehaviour
 	private void Initialize()
 	{
 		thisCamera = GetComponent<Camera>();
-		thisTransform = base.transform;
+		thisTransform = transform;
 		initialized = true;
 	}
 

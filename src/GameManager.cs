@@ -14,11 +14,11 @@ public class GameManager : MonoBehaviour
 		// The first instance survives scene loads; any later copy destroys itself.
 		if (Instance != null)
 		{
-			Object.Destroy(base.gameObject);
+			Object.Destroy(gameObject);
 			return;
 		}
 		Instance = this;
-		Object.DontDestroyOnLoad(base.gameObject);
+		Object.DontDestroyOnLoad(gameObject);
 	}
 
 	public void Grab(PlayerActor actor, InteractableItem item)

@@ -26,18 +26,18 @@ public class GroundHole : MonoBehaviour
 			ThisPlant.OnHoleCovered();
 		}
 		holeMask.enabled = false;
-		groundedHole = Object.Instantiate(groundHole, base.transform.position, Quaternion.identity);
+		groundedHole = Object.Instantiate(groundHole, transform.position, Quaternion.identity);
 		alreadyGrounded = true;
 		// Each dirt puff is requested and at once scheduled to go back to the pool after 2
 		// seconds.
-		PoolableObject poolableObject = GameManager.Instance.DirtPool.RequestObject(base.transform.position, Quaternion.Euler(-90f, 0f, 0f), null);
+		PoolableObject poolableObject = GameManager.Instance.DirtPool.RequestObject(transform.position, Quaternion.Euler(-90f, 0f, 0f), null);
 		GameManager.Instance.DirtPool.ReturnObject(poolableObject, 2f);
 	}
 
 	public void PlantSeed(PlantData plantData)
 	{
 		Debug.Log("added seed");
-		ThisPlant = Object.Instantiate(plantData.Prefab, base.transform.position, Quaternion.identity);
+		ThisPlant = Object.Instantiate(plantData.Prefab, transform.position, Quaternion.identity);
 		ThisPlant.SetupPlant(plantData);
 		hasSeed = true;
 	}
@@ -47,7 +47,7 @@ public class GroundHole : MonoBehaviour
 	/// </summary>
 	public void RemoveGrounding()
 	{
-		PoolableObject poolableObject = GameManager.Instance.DirtPool.RequestObject(base.transform.position, Quaternion.Euler(-90f, 0f, 0f), null);
+		PoolableObject poolableObject = GameManager.Instance.DirtPool.RequestObject(transform.position, Quaternion.Euler(-90f, 0f, 0f), null);
 		GameManager.Instance.DirtPool.ReturnObject(poolableObject, 2f);
 		Object.Destroy(groundedHole);
 		alreadyGrounded = false;

@@ -66,7 +66,7 @@ public class InteractableItem : MonoBehaviour
 	{
 		// Registers with any GridTile within 0.05 units on layerMask, so the item needs to sit
 		// close to a tile.
-		foreach (Collider tileCollider in Physics.OverlapSphere(base.transform.position, 0.05f, layerMask))
+		foreach (Collider tileCollider in Physics.OverlapSphere(transform.position, 0.05f, layerMask))
 		{
 			GridTile tile = tileCollider.GetComponent<GridTile>();
 			if (tile != null)
@@ -81,6 +81,6 @@ public class InteractableItem : MonoBehaviour
 	{
 		// Drawn at the same radius as the overlap check in Start.
 		Gizmos.color = Color.red;
-		Gizmos.DrawWireSphere(base.transform.position, 0.05f);
+		Gizmos.DrawWireSphere(transform.position, 0.05f);
 	}
 }

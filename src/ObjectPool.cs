@@ -33,7 +33,7 @@ public class ObjectPool : MonoBehaviour
 		Tween.DelayedMethod(delay, () =>
 		{
 			pooledObject.gameObject.SetActive(false);
-			pooledObject.transform.parent = base.transform;
+			pooledObject.transform.parent = transform;
 			pooledObjects.Enqueue(pooledObject);
 		});
 	}
