@@ -21,13 +21,13 @@ public class Fertilizer : InteractableItem
 
 	public void SubscribeToUseItem()
 	{
-		OnPressDownItem += UseWateringCan;
+		OnPressDownItem += UseFertilizer;
 	}
 
 	/// <summary>
 	/// Anything but a filled-in hole on the target tile only blinks it.
 	/// </summary>
-	private void UseWateringCan()
+	private void UseFertilizer()
 	{
 		GridTile currentTile = ConnectedActor.TargetTile.CurrentTile;
 		GroundHole hole = currentTile.Hole;
